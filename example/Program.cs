@@ -103,7 +103,7 @@ public class Program {
         run.eatting = new AudioClip();
         girl.AddComponent<Animator>();
         girl.AddComponent<AudioSource>().clip = new AudioClip { length = 2 };
-        place("Girlscout_T_Body", 0, 22, girl).AddComponent<Collider>();
+        girl.AddComponent<Collider>();
 
         ListContentHelp[] panels = mHelp.Select((lines, i) => {
             GameObject panel = new GameObject("Help" + (i + 1));

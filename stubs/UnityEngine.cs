@@ -19,9 +19,9 @@ public class Object {
         return copy;
     }
 
-    // The object and its children leave the scene at the end of the frame.
+    // The object and its children, or the component, leave the scene at the end of the frame.
     public static void Destroy(Object obj) {
-        Engine.mDestroyed.Add((GameObject)obj);
+        Engine.mDestroyed.Add(obj);
     }
 }
 
@@ -289,7 +289,7 @@ public class Animator : Behaviour {
 // Not Unity's: the player loop that Unity runs itself, one frame a step, over the one scene.
 public static class Engine {
     internal static List<GameObject> mObjects = new();
-    internal static List<GameObject> mDestroyed = new();
+    internal static List<Object> mDestroyed = new();
     internal static List<(MonoBehaviour target, string method, float time)> mInvokes = new();
     private static HashSet<(Collider, Collider)> mTouching = new();
 
@@ -316,7 +316,13 @@ public static class Engine {
         foreach (MonoBehaviour behaviour in components<MonoBehaviour>().Where(b => b.enabled)) {
             behaviour.send("Update");
         }
-        mDestroyed.ForEach(takeOut);
+        foreach (Object obj in mDestroyed) {
+            if (obj is Component component) {
+                component.gameObject.mComponents.Remove(component);
+            } else {
+                takeOut((GameObject)obj);
+            }
+        }
         mDestroyed.Clear();
         if (Application.loadedLevelName != null) {
             mObjects.Clear();

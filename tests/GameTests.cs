@@ -75,8 +75,8 @@ public class GameTests {
         Program.press("closeDoor1");
         runUntil(() => body.useGravity);
         Assert.Equal(1.5f, door.position.x);
-        Assert.Same(find<MoveForward>("Girlscout_T").eatting, find<AudioSource>("Girlscout_T").clip);
         run(0.1f);
+        Assert.Same(find<MoveForward>("Girlscout_T").eatting, find<AudioSource>("Girlscout_T").clip);
         Assert.Equal("YOU DIE....", mMessage.text);
         runUntil(() => Application.loadedLevelName != null);
         Assert.Equal(0f, light.intensity);

@@ -11,7 +11,7 @@ public class dead : MonoBehaviour {
 
     void OnTriggerEnter(Collider other) {
         if (other.gameObject.name.Contains("Girlscout_T")) {
-            Destroy(other.gameObject);
+            Destroy(other);
             AudioSource.PlayClipAtPoint(clipdie, transform.position);
             GameObject.Find("Girlscout_T").GetComponent<MoveForward>().doeat();
             GameObject.Find("MangerControl").GetComponent<TurnOffLight>().offLight();
