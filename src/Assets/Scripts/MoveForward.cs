@@ -7,7 +7,7 @@ public class MoveForward : MonoBehaviour {
 
     private float mSpeed = 0.2f;
 
-    private float mvaluoe = 1;
+    private float mVolume = 1;
 
     // Use this for initialization
     void Start() {
@@ -55,8 +55,8 @@ public class MoveForward : MonoBehaviour {
 
         if(mSpeed==0)
         {
-            GetComponent<AudioSource>().volume = mvaluoe;
-            mvaluoe -= 0.05f * Time.deltaTime;
+            GetComponent<AudioSource>().volume = mVolume;
+            mVolume -= 0.05f * Time.deltaTime;
         }
     }
 }
